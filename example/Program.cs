@@ -1,0 +1,47 @@
+// The start: plays the Game scene's jobs as the engine would and prints what changed.
+using MiniFramework;
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+new GameObject("BgMusic").AddComponent<BgMusicController>();
+Engine.Play(0.02f);
+SceneManager.LoadScene("Hall");
+SceneManager.LoadScene("Game");
+Transform camera = new GameObject("Camera").AddComponent<CameraController>().transform;
+AnimHouse house = new GameObject("House").AddComponent<AnimHouse>();
+GameEnd endZone = new GameObject("EndZone").AddComponent<GameEnd>();
+Transform button = new GameObject("Button").AddComponent<AnimButton>().transform;
+Transform model = new GameObject("Model").AddComponent<AnimModel>().transform;
+Button btn = new GameObject("BtnBuff").AddComponent<Button>();
+btn.transform.localPosition = new Vector3(449.5f, 0, 0);
+UIGame ui = MonoSingleton<UIManager>.Instance.OpenUI("UIGame").GetComponent<UIGame>();
+CommonController common = new CommonController();
+void Show(string what) => Console.WriteLine($"{what}; camera {camera.position}, food {ui.txtFood.text}/{ui.sliderFood.maxValue} +{ui.txtRate.text}, time {ui.txtTime.text}, gold {ui.txtGold.text}, buff X {btn.transform.localPosition.x}");
+Vector3 At(string name) => GameObject.Find(name).transform.position;
+
+Engine.Play(5);
+Show($"button scale {button.localScale.x:F2}, model Y {model.localEulerAngles.y:F0}");
+common.CreateSoldierAdd(ui, true, 5, btn);
+common.CreateSoldierAdd(ui, false, 3, btn);
+common.Buff(ui, btn, 5);
+common.CallHero();
+common.AddGold(1500);
+house.Anima();
+Show($"soldiers {At("12001(Clone)")} {At("11001(Clone)")}, hero {At("3001(Clone)")}, house effect {At("GameEndEffect(Clone)")}");
+Engine.Play(1.5f);
+Show("buff " + ui.buffState.GetComponentInChildren<Text>().text);
+Engine.Play(14);
+Show("buff over");
+MonoSingleton<LevelController>.Instance.enemyDeadNum = 12;
+common.End(false);
+Show("won: gold " + MonoSingleton<UIManager>.Instance.GetUI("UIEndWin").GetComponent<UIEndWin>().txtGold.text);
+MonoSingleton<DataManager>.Instance.playerData.curLevelId = 2;
+Singleton<EventManager>.Instance.Dispatch("MoveCamera", MonoSingleton<LevelController>.Instance.levelInfo.cameraPos);
+Engine.Play(3);
+Show("level 2");
+GameObject enemy = new GameObject("Enemy");
+enemy.tag = "Enemy";
+endZone.gameObject.SendMessage("OnTriggerEnter", enemy.AddComponent<BoxCollider>());
+Show("UIEndFail shown " + MonoSingleton<UIManager>.Instance.GetUI("UIEndFail").activeSelf);

@@ -1,0 +1,6 @@
+using MiniFramework;
+
+public class GameManager : MonoSingleton<GameManager>
+{
+    public int buffTime;
+}
