@@ -61,11 +61,11 @@ public class CommonController
         slider.value = MonoSingleton<LevelController>.Instance.curFood;
         // The label truncates, so 4.9 food shows 4.
         txt.text = ((int)slider.value).ToString();
-        return RepeatAction.Excute(mono, 1, Time.deltaTime, -1
+        return RepeatAction.Excute(mono, 1, 0, -1
             , () =>
             {
-                // The refill rate is per second. Scaling it by the frame time spreads it over
-                // frames: at 2 per second and 0.02 s it adds 0.04.
+                // The refill rate is per second. It ticks every frame, scaled by that frame's
+                // time: at 2 per second and 0.02 s it adds 0.04.
                 MonoSingleton<LevelController>.Instance.curFood += MonoSingleton<DataManager>.Instance.BaseFoodRenew() * Time.deltaTime;
                 // Clamped so food never exceeds the slider's maximum.
                 if (MonoSingleton<LevelController>.Instance.curFood >= slider.maxValue)
