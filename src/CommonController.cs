@@ -25,20 +25,20 @@ public class CommonController
     public Coroutine CountDown(MonoBehaviour mono, Text text)
     {
         // Local copy of the level time that ticks down; the level info itself is left unchanged.
-        int nextTIme = MonoSingleton<LevelController>.Instance.levelInfo.time;
-        TimeSpan ts = new TimeSpan(0, 0, nextTIme);
+        int nextTime = MonoSingleton<LevelController>.Instance.levelInfo.time;
+        TimeSpan ts = new TimeSpan(0, 0, nextTime);
         // Shows minutes and seconds only, so it assumes less than an hour. For example, 90 shows
         // "01:30".
         text.text = ts.Minutes.ToString("d2") + ":" + ts.Seconds.ToString("d2");
         return RepeatAction.Excute(mono, 1f, 1, MonoSingleton<LevelController>.Instance.levelInfo.time, () =>
         {
-            nextTIme--;
-            ts = new TimeSpan(0, 0, nextTIme);
+            nextTime--;
+            ts = new TimeSpan(0, 0, nextTime);
             text.text = ts.Minutes.ToString("d2") + ":" + ts.Seconds.ToString("d2");
             // The remaining seconds are stored because End uses them for the win reward.
-            MonoSingleton<LevelController>.Instance.nextTime = nextTIme;
+            MonoSingleton<LevelController>.Instance.nextTime = nextTime;
             // Running out of time counts as a timeout failure, not a win.
-            if (nextTIme <= 0)
+            if (nextTime <= 0)
             {
                 End(true, true);
             }
@@ -52,11 +52,11 @@ public class CommonController
     /// </summary>
     /// <param name="mono"></param>
     /// <param name="slider"></param>
-    public Coroutine AutoGetFood(MonoBehaviour mono, Slider slider, Text txt, Text rait)
+    public Coroutine AutoGetFood(MonoBehaviour mono, Slider slider, Text txt, Text rate)
     {
         MonoSingleton<LevelController>.Instance.curFood = MonoSingleton<DataManager>.Instance.BaseFoodBegin();
         // 设定获得食物的时间
-        rait.text = MonoSingleton<DataManager>.Instance.BaseFoodRenew() + "(s";
+        rate.text = MonoSingleton<DataManager>.Instance.BaseFoodRenew() + "(s";
         slider.maxValue = MonoSingleton<DataManager>.Instance.BaseFoodMax();
         slider.value = MonoSingleton<LevelController>.Instance.curFood;
         // The label truncates, so 4.9 food shows 4.
@@ -80,18 +80,18 @@ public class CommonController
     /// 增加士兵
     /// </summary>
     /// <param name="isRemote">是否远程  true--远程士兵 false--近战士兵</param>
-    public void CreateSoldierAdd(UIGame uIGame, bool isRemote, int cast, Button bt)
+    public void CreateSoldierAdd(UIGame uiGame, bool isRemote, int cost, Button bt)
     {
         //增加士兵减少粮食
-        if (isRemote && MonoSingleton<LevelController>.Instance.curFood >= cast)
+        if (isRemote && MonoSingleton<LevelController>.Instance.curFood >= cost)
         {
-            MonoSingleton<LevelController>.Instance.curFood -= cast;
-            uIGame.sliderFood.value = MonoSingleton<LevelController>.Instance.curFood;
+            MonoSingleton<LevelController>.Instance.curFood -= cost;
+            uiGame.sliderFood.value = MonoSingleton<LevelController>.Instance.curFood;
         }
-        else if (!isRemote && MonoSingleton<LevelController>.Instance.curFood >= cast)
+        else if (!isRemote && MonoSingleton<LevelController>.Instance.curFood >= cost)
         {
-            MonoSingleton<LevelController>.Instance.curFood -= cast;
-            uIGame.sliderFood.value = MonoSingleton<LevelController>.Instance.curFood;
+            MonoSingleton<LevelController>.Instance.curFood -= cost;
+            uiGame.sliderFood.value = MonoSingleton<LevelController>.Instance.curFood;
         }
         else
         {
@@ -161,12 +161,12 @@ public class CommonController
         {
 
             UIEndWin uiEndWin = MonoSingleton<UIManager>.Instance.OpenUI("UIEndWin").GetComponent<UIEndWin>();
-            int enemydeadNum = MonoSingleton<LevelController>.Instance.enemyDeadNum;
+            int enemyDeadNum = MonoSingleton<LevelController>.Instance.enemyDeadNum;
             // Win gold is enemy kills, plus 2 per hero kill, plus 2 per remaining second. For
             // example, 10 kills, 1 hero and 30 s give 10 + 2 + 60 = 72.
-            int herodeadNum = MonoSingleton<LevelController>.Instance.enemyHeroDeadNum * 2;
-            int timeSecond = MonoSingleton<LevelController>.Instance.nextTime * 2;
-            int gold = enemydeadNum + herodeadNum + timeSecond;
+            int heroGold = MonoSingleton<LevelController>.Instance.enemyHeroDeadNum * 2;
+            int timeGold = MonoSingleton<LevelController>.Instance.nextTime * 2;
+            int gold = enemyDeadNum + heroGold + timeGold;
             MonoSingleton<DataManager>.Instance.playerData.gold += gold;
             uiEndWin.txtGold.text = $"{gold}";
             // The diamond reward is a fixed amount per level, whatever the player's performance.
@@ -186,18 +186,18 @@ public class CommonController
     /// </summary>
     /// <param name="mono">启动协程者</param>
     /// <param name="bt">强化按钮</param>
-    /// <param name="cast">耗费资源</param>
-    public void Buff(MonoBehaviour mono, Button bt, int cast)
+    /// <param name="cost">耗费资源</param>
+    public void Buff(MonoBehaviour mono, Button bt, int cost)
     {
         // The food check comes first; nothing changes if the player can't pay.
-        if (MonoSingleton<LevelController>.Instance.curFood < cast)
+        if (MonoSingleton<LevelController>.Instance.curFood < cost)
         {
             //播放暂时不够食物音效
             MonoSingleton<AudioManager>.Instance.PlaySound($"Assets/Audios/音效wav/食物不够召唤音效.wav");
             return;
         }
         UIGame uiGame = MonoSingleton<UIManager>.Instance.GetUI("UIGame").GetComponent<UIGame>();
-        MonoSingleton<LevelController>.Instance.curFood -= cast;
+        MonoSingleton<LevelController>.Instance.curFood -= cost;
         uiGame.sliderFood.value = MonoSingleton<LevelController>.Instance.curFood;
         // The buff lasts 15 s. The "00:" prefix only fits durations under a minute.
         int buffTime = 15;
