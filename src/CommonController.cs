@@ -172,7 +172,7 @@ public class CommonController
             // The diamond reward is a fixed amount per level, whatever the player's performance.
             MonoSingleton<DataManager>.Instance.playerData.diamond += MonoSingleton<LevelController>.Instance.levelInfo.winDiamond;
             uiEndWin.txtDiamond.text = $"{MonoSingleton<LevelController>.Instance.levelInfo.winDiamond}";
-            uiEndWin.rewardDiamon = MonoSingleton<LevelController>.Instance.levelInfo.winDiamond;
+            uiEndWin.rewardDiamond = MonoSingleton<LevelController>.Instance.levelInfo.winDiamond;
             uiEndWin.rewardGold = gold;
         }
         // The buff time is cleared on every ending, so no buff carries over.

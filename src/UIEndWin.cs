@@ -6,5 +6,5 @@ public class UIEndWin : MonoBehaviour
     public Text txtGold;
     public Text txtDiamond;
     public int rewardGold;
-    public int rewardDiamon;
+    public int rewardDiamond;
 }
