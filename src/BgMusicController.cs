@@ -10,15 +10,15 @@ public class BgMusicController : MonoSingleton<BgMusicController>
         SceneManager.sceneLoaded += SceneManager_sceneLoaded;
     }
 
-    void SceneManager_sceneLoaded(Scene arg0, LoadSceneMode arg1)
+    void SceneManager_sceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (arg0.name == "Game")
+        if (scene.name == "Game")
         {
             // Integer Random.Range excludes the max, so index is 1 or 2.
             int index = Random.Range(1, 3);
             MonoSingleton<AudioManager>.Instance.PlayMusic($"Assets/Audios/音乐wav/战斗内音乐{index}.wav");
         }
-        else if (arg0.name == "Hall")
+        else if (scene.name == "Hall")
         {
             int index = Random.Range(1, 3);
             MonoSingleton<AudioManager>.Instance.PlayMusic($"Assets/Audios/音乐wav/合成界面音乐{index}.wav");
