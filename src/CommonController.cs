@@ -96,7 +96,7 @@ public class CommonController
         else
         {
             //播放暂时没能量创建士兵音效
-            MonoSingleton<AudioManager>.Instance.PlaySound($"Assets/Audios/音效wav/食物不够召唤音效.wav");
+            MonoSingleton<AudioManager>.Instance.PlaySound("Assets/Audios/音效wav/食物不够召唤音效.wav");
             // Not enough food: play the warning sound and return before any food is spent or a
             // soldier appears.
             return;
@@ -105,7 +105,7 @@ public class CommonController
         // A soldier spawns only after its cost has been deducted.
         CreateSoldier(isRemote); //创建士兵
                                  //播放创建士兵音效
-        MonoSingleton<AudioManager>.Instance.PlaySound($"Assets/Audios/Sound_ClickSummon.wav");
+        MonoSingleton<AudioManager>.Instance.PlaySound("Assets/Audios/Sound_ClickSummon.wav");
         GameObject loadObj = MonoSingleton<ResManager>.Instance.Load<GameObject>("Assets/Effects/prefab/药丸.prefab");
         // Parented to the button so the effect follows it, and destroyed after 1 s.
         var effectObj = GameObject.Instantiate(loadObj, bt.transform);
@@ -193,7 +193,7 @@ public class CommonController
         if (MonoSingleton<LevelController>.Instance.curFood < cost)
         {
             //播放暂时不够食物音效
-            MonoSingleton<AudioManager>.Instance.PlaySound($"Assets/Audios/音效wav/食物不够召唤音效.wav");
+            MonoSingleton<AudioManager>.Instance.PlaySound("Assets/Audios/音效wav/食物不够召唤音效.wav");
             return;
         }
         UIGame uiGame = MonoSingleton<UIManager>.Instance.GetUI("UIGame").GetComponent<UIGame>();
