@@ -1,4 +1,4 @@
-// The start: plays the Game scene's jobs as the engine would and prints what changed.
+// Plays through the Game scene as the engine would and prints what changed.
 using MiniFramework;
 using System;
 using UnityEngine;
